@@ -1,0 +1,20 @@
+using UnityEngine;
+
+public class MyCanvasLogic : MonoBehaviour {
+
+	// Use this for initialization
+	void Start () {
+		
+	}
+	
+	void OnBecameInvisible() {
+	}
+
+	void OnBecameVisible() {
+	}
+
+	// Update is called once per frame
+	void Update () {
+		
+	}
+}

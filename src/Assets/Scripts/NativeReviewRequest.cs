@@ -1,0 +1,12 @@
+using UnityEngine;
+
+    public class NativeReviewRequest
+    {
+       
+
+		public static void RequestReview()
+		{
+			
+		}
+
+    }

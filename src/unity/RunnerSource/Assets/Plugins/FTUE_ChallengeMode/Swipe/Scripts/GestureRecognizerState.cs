@@ -1,0 +1,14 @@
+using UnityEngine;
+
+namespace DigitalRubyShared
+{
+    public enum GestureRecognizerState
+    {
+        Possible,
+        Began,
+        Executing,
+        Ended,
+        EndPending,
+        Failed
+    }
+}

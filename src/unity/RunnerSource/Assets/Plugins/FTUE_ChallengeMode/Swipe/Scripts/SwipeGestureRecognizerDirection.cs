@@ -1,0 +1,13 @@
+using UnityEngine;
+
+namespace DigitalRubyShared
+{
+    public enum SwipeGestureRecognizerDirection
+    {
+        Left,
+        Right,
+        Down,
+        Up,
+        Any
+    }
+}

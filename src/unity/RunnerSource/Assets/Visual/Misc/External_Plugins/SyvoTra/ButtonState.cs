@@ -1,0 +1,6 @@
+public enum ButtonShareState
+{
+    isClosed = 0,
+    isIcon = 1,
+    isShareWindows = 2
+};

@@ -1,0 +1,8 @@
+namespace TalroDor
+{
+    public enum VSTab
+    {
+        Welcome = 0,
+        ShareSettings = 1
+    }
+}
