@@ -42,6 +42,7 @@ public class OptInMenu : MonoBehaviour {
 		EventManager.Instance.AddListener<GameEventType.PlayerDiedEvent>(OnPlayerDied);
 		EventManager.Instance.AddListener<GameEventType.EarnedExtraLife>(OnEarnedExtraLife);
 		EventManager.Instance.AddListener<GameEventType.HideOpinMenu>(HideOptInGameObj);
+		EventManager.Instance.AddListener<GameEventType.BackButtonPressed>(OnBackButtonPressed);
 		gameObject.SetActive(false);
 
 		if (!canvasGroup) {
@@ -65,6 +66,7 @@ public class OptInMenu : MonoBehaviour {
 		playVideoButton.GetComponent<Button>().interactable = false;
 		noThanksButton.GetComponent<Button>().interactable = false;
 
+		EventManager.Instance.TriggerEvent(new GameEventType.OptedIn());
 	}
 
 	public void ContinueReviveOne() {

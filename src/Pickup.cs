@@ -10,7 +10,8 @@ public class Pickup : MonoBehaviour {
 		Star,
 		Explosion,
 		BlackHole,
-		None
+		None,
+		Gravity
 	};
 
 	private const float MIN_SCALE_JUMP 				= 0.25f;

@@ -1388,7 +1388,7 @@ public class DailyChallengeLevel : MonoBehaviour
 
 
 
-		if(Time.timeScale == 0 && !startedPlaying)
+		if(GameManager.playingDaily && Time.timeScale == 0 && !startedPlaying)
 		{
 			if (Input.GetKeyDown(KeyCode.Q) || Input.touchCount > 0)
 			{

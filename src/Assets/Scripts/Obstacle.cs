@@ -381,7 +381,7 @@ public class Obstacle : MonoBehaviour
         rb.MovePosition(new Vector2(newX,newY));
     }
 
-    public void spawn(SpawnParam p, bool alphaOnly)
+    public void spawn(SpawnParam p, bool alphaOnly = false)
     {
 		if (!player) {
 			player = GameObject.Find ("Player").GetComponent<Player> ();

@@ -150,6 +150,8 @@ public class AdManager : MonoBehaviour {
 		EventManager.Instance.AddListener<GameEventType.QuitGame>( OnQuit );
 		EventManager.Instance.AddListener<GameEventType.ReviewDialogTriggeredAttempt>( OnReviewDialogTriggeredAttempt );
 		EventManager.Instance.AddListener<GameEventType.AdShown>( OnAdShown );
+		EventManager.Instance.AddListener<GameEventType.OptedIn>( OnOptedIn );
+		EventManager.Instance.AddListener<GameEventType.OptedOut>( OnOptedOut );
 		audioManager = GameObject.Find("AudioGameObject").GetComponent<AudioManager>();
 		score_baseline = PlayerPrefs.GetInt( SCORE_BASELINE, SCORE_BASELINE_DEFUALT );
 		score_baseline_daily = PlayerPrefs.GetInt( SCORE_BASELINE_DAILY, SCORE_BASELINE_DEFUALT );

@@ -100,7 +100,7 @@ public class SDKFactory
 
     // 调用插件方法
     //此处是接收哪个方法要求调用的外用接口
-    public void GetFunction(SDKTYPE sdktype,string strParam)//调用的接口和接口参数
+    public void GetFunction(SDKTYPE sdktype,string strParam = null)//调用的接口和接口参数
     {
         switch (sdktype)
         {

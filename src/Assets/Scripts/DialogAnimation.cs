@@ -1,0 +1,40 @@
+using UnityEngine;
+
+// Scales a dialog in when opened and out when closed, in real time (menus open while the game is paused).
+public class DialogAnimation : MonoBehaviour
+{
+	public static GameObject lastDialogOpened;
+
+	const float DURATION = 0.15f;
+
+	private float targetScale = 1f;
+	private bool closing;
+
+	public void Open(bool animate, float scale)
+	{
+		lastDialogOpened = gameObject;
+		targetScale = scale;
+		closing = false;
+		float s = animate ? 0f : scale;
+		transform.localScale = new Vector3(s, s, 1);
+		gameObject.SetActive(true);
+	}
+
+	public void Close()
+	{
+		if (lastDialogOpened == gameObject)
+			lastDialogOpened = null;
+		closing = true;
+	}
+
+	void Update()
+	{
+		float s = Mathf.MoveTowards(transform.localScale.x, closing ? 0f : targetScale, targetScale * Time.unscaledDeltaTime / DURATION);
+		transform.localScale = new Vector3(s, s, 1);
+		if (closing && s <= 0f)
+		{
+			closing = false;
+			gameObject.SetActive(false);
+		}
+	}
+}
