@@ -174,8 +174,8 @@ namespace UnityEngine
 	/// <summary>What the Unity player does around the game: frames, taps and keys, focus, a fresh start.</summary>
 	public static class Host
 	{
-		/// <summary>Everything logged with Debug.LogError or LogException since the last Reset.</summary>
-		public static readonly List<string> errors = new List<string>();
+		/// <summary>The exceptions that scripts threw (and Unity would have logged) since the last Reset.</summary>
+		public static readonly List<Exception> exceptions = new List<Exception>();
 
 		/// <summary>Forgets every object and starts time again, with saves kept under the given folder.</summary>
 		public static void Reset(string persistentDataPath)
@@ -184,7 +184,7 @@ namespace UnityEngine
 			Time.Reset();
 			Input.EndFrame();
 			Physics2D.Reset();
-			errors.Clear();
+			exceptions.Clear();
 			SceneManagement.SceneManager.Reset();
 			Application.persistentDataPath = persistentDataPath;
 		}
@@ -295,16 +295,12 @@ namespace UnityEngine
 		public static void LogFormat(string format, params object[] args) { Console.WriteLine(format, args); }
 		public static void LogWarning(object message, Object context = null) { Console.WriteLine("Warning: " + message); }
 
-		public static void LogError(object message, Object context = null)
-		{
-			Console.WriteLine("Error: " + message);
-			Host.errors.Add(Convert.ToString(message));
-		}
+		public static void LogError(object message, Object context = null) { Console.WriteLine("Error: " + message); }
 
 		public static void LogException(Exception exception, Object context = null)
 		{
 			Console.WriteLine("Exception: " + exception);
-			Host.errors.Add(exception.ToString());
+			Host.exceptions.Add(exception);
 		}
 	}
 }

@@ -351,7 +351,7 @@ namespace UnityEngine
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
 					if (f.IsInitOnly) continue;
 					if (!engineType && !f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
-					if (!engineType && (f.IsNotSerialized || f.Name.Contains("k__BackingField"))) continue;
+					if (!engineType && (f.GetCustomAttribute<NonSerializedAttribute>() != null || f.Name.Contains("k__BackingField"))) continue;
 					if (f.DeclaringType == typeof(MonoBehaviour)) continue;
 					f.SetValue(to, Remap(f.GetValue(from), map));
 				}
