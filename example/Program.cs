@@ -44,8 +44,8 @@ static class Program
 				Say("no thanks");
 				Object.FindObjectOfType<OptInMenu>().KillMeButtonPressed();
 			}
-			// a second to look at the new run, then taps
-			if (frame >= 60 && frame % TAP_EVERY == 0) Host.Tap();
+			// a second to look at the new run, then taps; none in the last quarter, so that the run ends on landing
+			if (frame >= 60 && frame < seconds * 45 && frame % TAP_EVERY == 0) Host.Tap();
 			Host.Frame();
 		}
 

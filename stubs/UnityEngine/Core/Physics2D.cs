@@ -234,13 +234,15 @@ namespace UnityEngine
 		static void Deliver(Collider2D to, Collider2D other, string message)
 		{
 			if (!to) return;
-			GameObject go = to.gameObject;
 			Rigidbody2D rb = to.attachedRigidbody;
+			Deliver(to.gameObject, other, message);
+			if (rb != null && rb.gameObject != to.gameObject) Deliver(rb.gameObject, other, message);
+		}
+
+		static void Deliver(GameObject go, Collider2D other, string message)
+		{
 			foreach (Component c in go.components.ToArray())
 				if (c is MonoBehaviour mb && !mb.destroyed) Engine.Send(mb, message, other);
-			if (rb != null && rb.gameObject != go)
-				foreach (Component c in rb.gameObject.components.ToArray())
-					if (c is MonoBehaviour mb && !mb.destroyed) Engine.Send(mb, message, other);
 		}
 	}
 }
