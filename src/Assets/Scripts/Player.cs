@@ -257,10 +257,10 @@ public class Player : MonoBehaviour
 		touch(other);
 	}
 
-	// a powerup becomes ready while touched
+	// a powerup becomes ready while touched; an obstacle counts once, so a revived ball is not killed again by the black it sits on
 	void OnTriggerStay2D(Collider2D other)
 	{
-		touch(other);
+		if (other.GetComponent<Pickup>()) touch(other);
 	}
 
 	private void touch(Collider2D other)

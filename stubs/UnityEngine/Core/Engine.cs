@@ -164,6 +164,7 @@ namespace UnityEngine
 			foreach (GameObject go in Snapshot()) {
 				go.keptOnLoad = false;
 				go.destroyed = true;
+				foreach (Component c in go.components) c.destroyed = true;
 			}
 			objects.Clear();
 			snapshot = null;

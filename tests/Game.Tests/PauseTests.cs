@@ -1,0 +1,73 @@
+using UnityEngine;
+using Xunit;
+using static DeathTests;
+
+public class PauseTests : GameScene
+{
+	[Fact]
+	public void PauseButtonStopsTimeContinueResumesQuitReturnsToFreshMenu()
+	{
+		Load();
+		StartClassic();
+		Click("PauseButton");
+		Assert.Equal(0, Time.timeScale);
+		float angle = player.playerAngle;
+		Host.Frames(5);
+		Assert.Equal(angle, player.playerAngle);
+		Click("ContinueButton");
+		Host.Frames(5);
+		Assert.Equal(1, Time.timeScale);
+		Assert.NotEqual(angle, player.playerAngle);
+		Click("PauseButton");
+		GameObject main = Main;
+		Click("QuitButton");
+		Host.Frames(2);
+		Assert.NotSame(main, Main);
+		Assert.True(GameManager.inMainMenu());
+		Assert.False(player.isPlaying());
+		Assert.Equal(1, Time.timeScale);
+	}
+
+	[Fact]
+	public void EscapeTogglesPauseAndLostFocusPausesOnlyDuringARun()
+	{
+		Load();
+		Host.ApplicationFocus(false);
+		Assert.Equal(1, Time.timeScale);
+		Host.Press(KeyCode.Escape);
+		Host.Frame();
+		Assert.Equal(1, Time.timeScale);
+		StartClassic();
+		Host.ApplicationFocus(false);
+		Assert.Equal(0, Time.timeScale);
+		Host.Press(KeyCode.Escape);
+		Host.Frame();
+		Assert.Equal(1, Time.timeScale);
+		Host.Press(KeyCode.Escape);
+		Host.Frame();
+		Assert.Equal(0, Time.timeScale);
+	}
+
+	[Fact]
+	public void EscapeDoesNotPauseTheTutorial()
+	{
+		Load(false);
+		StartClassic();
+		Assert.True(GameManager.tutorialModeOn() && player.isPlaying());
+		Host.Press(KeyCode.Escape);
+		Host.Frame();
+		Assert.Equal(1, Time.timeScale);
+	}
+
+	[Theory]
+	[InlineData(false)]
+	[InlineData(true)]
+	public void PauseShowsInterstitialUnlessAdsRemoved(bool removed)
+	{
+		Load();
+		if (removed) GameObject.Find("UnityHelper").SendMessage("Unity_BillingCallBack", "2|coin_pack_1");
+		StartClassic();
+		Click("PauseButton");
+		Assert.Equal(!removed, Called("Android_PopAD"));
+	}
+}
