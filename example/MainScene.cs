@@ -183,7 +183,7 @@ public static class MainScene
 		Btn("ConvertCloseButton", convertMenu, convert.CloseContinue);
 
 		// the phone plugin's receiver, kept over scene loads (DontDestroyOnLoad): made with the first scene only
-		if (!UnityHelper.Instance) Obj("UnityHelper", null, typeof(UnityHelper));
+		if (!UnityHelper.Instance) Obj("UnityHelper", null, typeof(UnityHelper), typeof(Preloader));
 
 		foreach (GameObject go in roots) go.SetActive(true);
 	}

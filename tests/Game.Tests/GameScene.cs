@@ -10,6 +10,7 @@ using UnityEngine.SceneManagement;
 
 public abstract class GameScene : IDisposable
 {
+	static readonly TextWriter console = Console.Out;
 	protected readonly string saves = Path.Combine(Path.GetTempPath(), "ring-game-tests", Guid.NewGuid().ToString("N"));
 
 	protected GameScene()
@@ -41,6 +42,7 @@ public abstract class GameScene : IDisposable
 
 	public virtual void Dispose()
 	{
+		Console.SetOut(console);
 		Assert.Empty(Host.exceptions);
 		if (Directory.Exists(saves)) Directory.Delete(saves, true);
 	}

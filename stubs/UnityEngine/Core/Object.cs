@@ -110,7 +110,7 @@ namespace UnityEngine
 			if (c is Transform t && t != trans) {
 				// a RectTransform takes the place of the plain Transform, as in Unity
 				components.Remove(trans);
-				t.CopyFrom(trans);
+				t.TakePlaceOf(trans);
 				trans = t;
 				components.Insert(0, t);
 				return;

@@ -20,6 +20,18 @@ namespace UnityEngine
 			localScale = t.localScale;
 		}
 
+		// a RectTransform added to an object takes its Transform's values, parent and children
+		internal void TakePlaceOf(Transform old)
+		{
+			CopyFrom(old);
+			parentTransform = old.parentTransform;
+			if (parentTransform != null) parentTransform.children[parentTransform.children.IndexOf(old)] = this;
+			foreach (Transform child in old.children) {
+				child.parentTransform = this;
+				children.Add(child);
+			}
+		}
+
 		public Transform parent
 		{
 			get { return parentTransform; }

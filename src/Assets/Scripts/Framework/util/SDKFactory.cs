@@ -422,6 +422,8 @@ public class SDKFactory
     // 恢复购买
     private void Restore()
     {
+        AlvaraLogger.LogError("Unity Call Android Restore");
+        AndroidPlugin("Android_Restore");
     }
     // 渠道公告
     private void Notice()
