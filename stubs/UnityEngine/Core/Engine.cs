@@ -143,6 +143,7 @@ namespace UnityEngine
 				foreach (Coroutine c in mb.coroutines.ToArray())
 					if (!c.done && !mb.destroyed && mb.gameObject.activeInHierarchy && !c.Step()) mb.coroutines.Remove(c);
 			Each("LateUpdate");
+			Renderer.SendVisibility();
 			foreach (KeyValuePair<Object, float> pair in destroyQueue.ToArray()) {
 				if (pair.Value > Time.time) continue;
 				destroyQueue.Remove(pair);

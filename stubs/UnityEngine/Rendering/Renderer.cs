@@ -11,7 +11,33 @@ namespace UnityEngine
 		public string sortingLayerName = "Default";
 		Material mat;
 
+		bool visible;
+
 		public Material sharedMaterial { get { return mat; } set { mat = value; } }
+
+		public bool isVisible { get { return visible; } }
+
+		// After each frame, as Unity renders: OnBecameVisible / OnBecameInvisible when a renderer comes into or
+		// leaves the main camera's orthographic view (a disabled or inactive one is out of view, unannounced).
+		internal static void SendVisibility()
+		{
+			Camera cam = Camera.main;
+			if (cam == null) return;
+			Vector3 c = cam.transform.position;
+			float h = cam.orthographicSize, w = h * Screen.width / Screen.height;
+			foreach (GameObject go in Engine.Snapshot())
+				foreach (Component comp in go.components.ToArray()) {
+					if (!(comp is Renderer r)) continue;
+					if (!go.activeInHierarchy || !r.enabled) { r.visible = false; continue; }
+					Vector3 p = r.transform.position, s = r.transform.lossyScale;
+					float e = Mathf.Max(Mathf.Abs(s.x), Mathf.Abs(s.y)) * 0.5f;
+					bool now = Mathf.Abs(p.x - c.x) <= w + e && Mathf.Abs(p.y - c.y) <= h + e;
+					if (now == r.visible) continue;
+					r.visible = now;
+					foreach (Component mb in go.components.ToArray())
+						if (mb is MonoBehaviour b && !b.destroyed) Engine.Send(b, now ? "OnBecameVisible" : "OnBecameInvisible");
+				}
+		}
 
 		// Reading material gives this renderer its own copy, as Unity does.
 		public Material material
