@@ -35,14 +35,6 @@ namespace UnityEngine
 			Print("pause " + clip.name);
 		}
 
-		public void UnPause()
-		{
-			if (!playing || !paused) return;
-			paused = false;
-			endsAt += Time.unscaledTime;
-			Print("unpause " + clip.name);
-		}
-
 		public void Stop()
 		{
 			if (!playing) return;

@@ -234,7 +234,6 @@ namespace UnityEngine
 		public static float smoothDeltaTime { get { return scaledDelta; } }
 		public static float time { get { return scaledTime; } }
 		public static float unscaledTime { get { return realTime; } }
-		public static float realtimeSinceStartup { get { return realTime; } }
 
 		internal static void BeginFrame()
 		{
@@ -256,33 +255,14 @@ namespace UnityEngine
 
 	public enum KeyCode { None, Escape, Space, Return, Q, Alpha1, Alpha2, Mouse0 }
 
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
-
-	public struct Touch
-	{
-		public int fingerId;
-		public Vector2 position;
-		public TouchPhase phase;
-	}
-
 	public static class Input
 	{
 		internal static readonly HashSet<KeyCode> pressedKeys = new HashSet<KeyCode>();
 		internal static bool pressedMouse;
 
 		public static bool GetKeyDown(KeyCode key) { return pressedKeys.Contains(key); }
-		public static bool GetKey(KeyCode key) { return pressedKeys.Contains(key); }
 		public static bool GetMouseButtonDown(int button) { return button == 0 && pressedMouse; }
-		public static bool GetMouseButton(int button) { return button == 0 && pressedMouse; }
-		public static bool anyKeyDown { get { return pressedMouse || pressedKeys.Count > 0; } }
 		public static int touchCount { get { return pressedMouse ? 1 : 0; } }
-		public static Vector3 mousePosition { get { return new Vector3(Screen.width / 2f, Screen.height / 2f, 0); } }
-
-		public static Touch GetTouch(int index)
-		{
-			if (index >= touchCount) throw new ArgumentException("Index out of bounds.");
-			return new Touch { fingerId = 0, position = mousePosition, phase = TouchPhase.Began };
-		}
 
 		internal static void EndFrame()
 		{
@@ -294,7 +274,6 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static void Log(object message, Object context = null) { Console.WriteLine(message); }
-		public static void LogFormat(string format, params object[] args) { Console.WriteLine(format, args); }
 		public static void LogWarning(object message, Object context = null) { Console.WriteLine("Warning: " + message); }
 
 		public static void LogError(object message, Object context = null) { Console.WriteLine("Error: " + message); }

@@ -278,20 +278,11 @@ namespace UnityEngine
 			return c;
 		}
 
-		public void StopCoroutine(Coroutine routine)
-		{
-			if (routine == null) return;
-			routine.done = true;
-			coroutines.Remove(routine);
-		}
-
 		public void StopAllCoroutines()
 		{
 			foreach (Coroutine c in coroutines) c.done = true;
 			coroutines.Clear();
 		}
-
-		public static void print(object message) { Debug.Log(message); }
 	}
 
 	/// <summary>Copies a GameObject tree as Unity's Instantiate does: components and their serialized fields,

@@ -15,8 +15,6 @@ namespace UnityEngine
 
 		public Material sharedMaterial { get { return mat; } set { mat = value; } }
 
-		public bool isVisible { get { return visible; } }
-
 		// After each frame, as Unity renders: OnBecameVisible / OnBecameInvisible when a renderer comes into or
 		// leaves the main camera's orthographic view (a disabled or inactive one is out of view, unannounced).
 		internal static void SendVisibility()
@@ -84,7 +82,6 @@ namespace UnityEngine
 		}
 
 		public void SetPosition(int index, Vector3 position) { positions[index] = position; }
-		public Vector3 GetPosition(int index) { return positions[index]; }
 	}
 
 	public class TrailRenderer : Renderer

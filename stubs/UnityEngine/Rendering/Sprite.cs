@@ -18,7 +18,6 @@ namespace UnityEngine
 
 	public class Sprite : Object
 	{
-		Texture2D texture;
 		Rect rect;
 		Vector2 pivot;
 		float pixelsPerUnit;
@@ -28,7 +27,7 @@ namespace UnityEngine
 		// pivot is normalised (0..1) within rect, as in Unity
 		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit = 100f)
 		{
-			return new Sprite { texture = texture, rect = rect, pivot = pivot, pixelsPerUnit = pixelsPerUnit };
+			return new Sprite { rect = rect, pivot = pivot, pixelsPerUnit = pixelsPerUnit };
 		}
 
 		// local bounds in world units; Unity gives sprites a depth of 0.2

@@ -5,20 +5,11 @@ using System.Collections.Generic;
 
 namespace UnityEngine.SceneManagement
 {
-	public struct Scene
-	{
-		public string name;
-		public int buildIndex;
-	}
-
 	public static class SceneManager
 	{
 		internal static readonly Dictionary<string, Action> builders = new Dictionary<string, Action>();
-		static string active = "";
 		static string pending;
 		static bool inFrame;
-
-		public static Scene GetActiveScene() { return new Scene { name = active, buildIndex = new List<string>(builders.Keys).IndexOf(active) }; }
 
 		/// <summary>Loads at the end of the current frame, as Unity does; at once when no frame is running.</summary>
 		public static void LoadScene(string sceneName)
@@ -42,14 +33,12 @@ namespace UnityEngine.SceneManagement
 			string name = pending;
 			pending = null;
 			Engine.UnloadScene();
-			active = name;
 			builders[name]();
 		}
 
 		internal static void Reset()
 		{
 			builders.Clear();
-			active = "";
 			pending = null;
 			inFrame = false;
 		}
