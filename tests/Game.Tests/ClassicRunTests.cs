@@ -88,12 +88,7 @@ public class ClassicRunTests : GameScene
 	internal static List<Obstacle> Whites(int n)
 	{
 		List<Obstacle> whites = new List<Obstacle>();
-		for (int i = 0; i < n; i++) {
-			GameObject go;
-			PoolManager.obstaclePool.TryGetNextObject(Vector3.zero, Quaternion.identity, out go, true);
-			whites.Add(go.GetComponent<Obstacle>());
-			whites[i].spawn(new SpawnParam { type = SpawnParam.ObstacleType.CIRCLE, pos = new Vector3(0, -40, 0) });
-		}
+		for (int i = 0; i < n; i++) whites.Add(Spawn(false, new Vector3(0, -40, 0), 1));
 		for (int i = 0; i < 70 && whites.Exists(o => o.isGrowing); i++) Host.Frame();
 		return whites;
 	}

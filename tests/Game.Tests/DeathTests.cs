@@ -31,8 +31,7 @@ public class DeathTests : GameScene
 	{
 		float a = (player.playerAngle + 40) * Mathf.Deg2Rad;
 		Vector3 at = new Vector3(Mathf.Sin(a), Mathf.Cos(a)) * player.playerDistance;
-		PoolManager.obstaclePool.TryGetNextObject(at, Quaternion.identity, out GameObject o);
-		o.GetComponent<Obstacle>().spawn(new SpawnParam { type = SpawnParam.ObstacleType.CIRCLE, superBlack = true, pos = at });
+		Spawn(true, at, 1);
 		UntilDead();
 	}
 

@@ -33,6 +33,15 @@ public abstract class GameScene : IDisposable
 	protected static Player player { get { return GameObject.Find("Player").GetComponent<Player>(); } }
 	protected static GameObject Main { get { return GameObject.Find("Main"); } }
 
+	/// <summary>A circle obstacle from the pool, spawned by the game's own call, as ObstacleManager does.</summary>
+	protected static Obstacle Spawn(bool black, Vector3 pos, float scale)
+	{
+		PoolManager.obstaclePool.TryGetNextObject(pos, Quaternion.identity, out GameObject go, false);
+		Obstacle o = go.GetComponent<Obstacle>();
+		o.spawn(new SpawnParam { type = SpawnParam.ObstacleType.CIRCLE, superBlack = black, pos = pos, scale = Vector3.one * scale });
+		return o;
+	}
+
 	/// <summary>Taps in the main menu, as a person starts a classic run.</summary>
 	protected void StartClassic()
 	{

@@ -21,13 +21,6 @@ public class PowerupTests : GameScene
 		Main.GetComponent<PickupManager>().enabled = false;
 	}
 
-	// An obstacle from the pool, spawned as ObstacleManager does.
-	static void Spawn(bool black, Vector3 pos, float scale)
-	{
-		PoolManager.obstaclePool.TryGetNextObject(pos, Quaternion.identity, out GameObject go, false);
-		go.GetComponent<Obstacle>().spawn(new SpawnParam { type = SpawnParam.ObstacleType.CIRCLE, superBlack = black, pos = pos, scale = Vector3.one * scale });
-	}
-
 	[Fact]
 	public void PickupManagerSpawnsPowerupsInRunsOnly()
 	{
