@@ -6,10 +6,7 @@ namespace EZObjectPools
 {
 	public class EZObjectPool : MonoBehaviour
 	{
-		static Dictionary<string, EZObjectPool> sharedPools = new Dictionary<string, EZObjectPool>();
-
 		public GameObject Template;
-		public string PoolName;
 		public bool AutoResize;
 		public int PoolSize;
 		public List<GameObject> ObjectList = new List<GameObject>();
@@ -22,13 +19,10 @@ namespace EZObjectPools
 
 		public static EZObjectPool CreateObjectPool(GameObject template, string name, int size, bool autoResize, bool instantiateImmediate, bool shared)
 		{
-			if (shared && sharedPools.TryGetValue(name, out EZObjectPool existing) && existing) return existing;
 			EZObjectPool pool = new GameObject(name).AddComponent<EZObjectPool>();
 			pool.Template = template;
-			pool.PoolName = name;
 			pool.PoolSize = size;
 			pool.AutoResize = autoResize;
-			if (shared) sharedPools[name] = pool;
 			if (instantiateImmediate) pool.InstantiatePool();
 			return pool;
 		}
@@ -46,7 +40,8 @@ namespace EZObjectPools
 			return g;
 		}
 
-		public bool TryGetNextObject(Vector3 pos, Quaternion rot, out GameObject obj)
+		// The game's copy of the pool takes a trailing flag; nothing in the game's code shows it changing how an object is handed out.
+		public bool TryGetNextObject(Vector3 pos, Quaternion rot, out GameObject obj, bool flag)
 		{
 			obj = ObjectList.Find(o => o && !o.activeSelf);
 			if (obj == null) {
@@ -57,12 +52,6 @@ namespace EZObjectPools
 			obj.transform.rotation = rot;
 			obj.SetActive(true);
 			return true;
-		}
-
-		// The game's copy of the pool takes a trailing flag; nothing in the game's code shows it changing how an object is handed out.
-		public bool TryGetNextObject(Vector3 pos, Quaternion rot, out GameObject obj, bool flag)
-		{
-			return TryGetNextObject(pos, rot, out obj);
 		}
 
 		public int ActiveObjectCount()

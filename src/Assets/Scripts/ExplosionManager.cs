@@ -14,7 +14,7 @@ public static class ExplosionManager {
 		for (int i = 0; i < numExplosions; i++) {
 			GameObject go;
 			Vector3 at = pos + (Vector3)(Random.insideUnitCircle * SPREAD);
-			if (PoolManager.spriteExplosionPool.TryGetNextObject(at, Quaternion.identity, out go)) {
+			if (PoolManager.spriteExplosionPool.TryGetNextObject(at, Quaternion.identity, out go, false)) {
 				ExplosionSprite explosion = go.GetComponent<ExplosionSprite>();
 				explosion.setScale(Random.Range(MIN_SCALE, MAX_SCALE));
 				explosion.setColor(color);
@@ -22,7 +22,7 @@ public static class ExplosionManager {
 		}
 
 		GameObject particles;
-		if (withParticles && PoolManager.obstacleExplosionPool.TryGetNextObject(pos, Quaternion.identity, out particles)) {
+		if (withParticles && PoolManager.obstacleExplosionPool.TryGetNextObject(pos, Quaternion.identity, out particles, false)) {
 			particles.GetComponent<ParticleSystem>().Play();
 		}
 	}

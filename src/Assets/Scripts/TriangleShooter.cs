@@ -39,7 +39,7 @@ public class TriangleShooter : MonoBehaviour {
 
 	private void shoot() {
 		GameObject obj;
-		if (!PoolManager.obstaclePool.TryGetNextObject(transform.position, Quaternion.identity, out obj)) return;
+		if (!PoolManager.obstaclePool.TryGetNextObject(transform.position, Quaternion.identity, out obj, false)) return;
 
 		SpawnParam sp = new SpawnParam();
 		sp.type = SpawnParam.ObstacleType.TRIANGLE;

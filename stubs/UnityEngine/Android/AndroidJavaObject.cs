@@ -33,19 +33,7 @@ namespace UnityEngine
 
 		public void Call(string methodName, params object[] args) { Record(className + "." + methodName + Args(args)); }
 
-		public T Call<T>(string methodName, params object[] args)
-		{
-			Call(methodName, args);
-			return default(T);
-		}
-
 		public void CallStatic(string methodName, params object[] args) { Record(className + "." + methodName + Args(args)); }
-
-		public T CallStatic<T>(string methodName, params object[] args)
-		{
-			CallStatic(methodName, args);
-			return default(T);
-		}
 
 		public T GetStatic<T>(string fieldName)
 		{

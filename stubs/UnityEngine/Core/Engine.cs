@@ -253,7 +253,7 @@ namespace UnityEngine
 		}
 	}
 
-	public enum KeyCode { None, Escape, Space, Return, Q, Alpha1, Alpha2, Mouse0 }
+	public enum KeyCode { Escape, Q, Alpha1, Alpha2 }
 
 	public static class Input
 	{

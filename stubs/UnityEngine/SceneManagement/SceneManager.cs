@@ -22,8 +22,6 @@ namespace UnityEngine.SceneManagement
 			if (!inFrame) FinishLoad();
 		}
 
-		public static void LoadScene(int sceneBuildIndex) { LoadScene(new List<string>(builders.Keys)[sceneBuildIndex]); }
-
 		internal static void BeginFrame() { inFrame = true; }
 
 		internal static void FinishLoad()
