@@ -7,9 +7,6 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-	[AttributeUsage(AttributeTargets.Field)]
-	public class SerializeField : Attribute { }
-
 	public class Object
 	{
 		static int nextId;
@@ -341,7 +338,7 @@ namespace UnityEngine
 				bool engineType = t.Assembly == engine;
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
 					if (f.IsInitOnly) continue;
-					if (!engineType && !f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
+					if (!engineType && !f.IsPublic) continue;
 					if (!engineType && (f.GetCustomAttribute<NonSerializedAttribute>() != null || f.Name.Contains("k__BackingField"))) continue;
 					if (f.DeclaringType == typeof(MonoBehaviour)) continue;
 					f.SetValue(to, Remap(f.GetValue(from), map));
