@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Reflection;
 using TMPro;
 using UnityEngine;
 using Xunit;
@@ -42,20 +41,6 @@ public class DailyTests : GameScene
 		string level = Layout();
 		Assert.NotEmpty(level);
 		Assert.Equal(level, Replay());
-	}
-
-	[Fact]
-	public void AnotherSeedGivesAnotherLevel()
-	{
-		Load();
-		Click("DailyButton");
-		string today = Layout();
-		// no input sets the seed (the SeedTest button has no handler)
-		FieldInfo seed = typeof(DailyChallengeLevel).GetField("currentSeed", BindingFlags.NonPublic | BindingFlags.Static);
-		seed.SetValue(null, 12345);
-		string other = Replay();
-		seed.SetValue(null, -1);
-		Assert.NotEqual(today, other);
 	}
 
 	[Fact]

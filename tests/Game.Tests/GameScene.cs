@@ -1,5 +1,6 @@
-// The Main scene as example/ builds it, fresh for each test: its own save folder, no objects or
-// listeners of another test, and the frames that the Unity player would run.
+// The Main scene as example/ builds it, fresh for each test: its own save folder, no objects of another
+// test (EventManager drops their listeners; a test's own lambdas stay, writing only to that test's
+// variables), and the frames that the Unity player would run.
 using System;
 using System.IO;
 using Xunit;

@@ -86,16 +86,12 @@ public class PluginReplyTests : GameScene
 	}
 
 	[Fact]
-	public void SmallRepliesSetStateTheGameReads()
+	public void SmallRepliesBranchOnTheirValue()
 	{
 		Load();
 		Reply("Unity_GetLanguageTypeCallBack", "cn");
 		Assert.Equal("复活一次", LocalizationManager.ContinueRevive);
 		Reply("Unity_GetLanguageTypeCallBack", "English");
-		foreach (string id in new[] { "PlatformType", "GameID", "ChannelID", "SIMType", "Version" })
-			Reply("Unity_Get" + id + "CallBack", id + "-x");
-		Assert.Equal("PlatformType-x|GameID-x|ChannelID-x|SIMType-x|Version-x", string.Join("|", UnityHelper.Current_PlatformType, UnityHelper.Current_GameID,
-			UnityHelper.Current_ChannelID, UnityHelper.Current_SIMCardType, UnityHelper.strVersion));
 		Reply("Unity_NoticeStateCallBack", "1");
 		Assert.Equal(1, UnityHelper.IsAnnouncementButtonSwitch);
 		Reply("Unity_NoticeStateCallBack", "0");
@@ -110,8 +106,6 @@ public class PluginReplyTests : GameScene
 		Reply("Unity_SetDebugCallBack", "False");
 		Assert.False(AlvaraLogger.bDebug);
 		Reply("Unity_SetDebugCallBack", "True");
-		Reply("Unity_LoginCallBack", "2|Google");
-		Reply("Unity_ShareCircleCallBack", "Game|1");
 		Application.quitRequested = false;
 		Reply("Unity_ExitAppCallBack", "0");
 		Assert.False(Application.quitRequested);

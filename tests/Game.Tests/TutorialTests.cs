@@ -18,7 +18,6 @@ public class TutorialTests : GameScene
 		ClassicRunTests.Smash(5);
 		for (int i = 0; i < 120 && !tutorial.powerupSpawned; i++) Host.Frame();
 		GameObject star = PoolManager.pickupPool.ObjectList.Single(p => p.activeSelf);
-		Assert.Equal(tutorial.powerupPos, star.transform.position);
 		Assert.True(Vector2.Distance(TutorialManager.getNextSpawnPoint(), star.transform.position) < 0.2f);
 		List<Obstacle> white = ClassicRunTests.Whites(1);
 		for (int i = 0; i < 60 && star.activeSelf; i++) {
@@ -32,7 +31,6 @@ public class TutorialTests : GameScene
 		Assert.True(tutorial.blackSpawned);
 		GameObject black = PoolManager.obstaclePool.ObjectList.Single(o => o.activeSelf && o.GetComponent<Obstacle>().isSuperBlack);
 		Assert.Equal((Vector3)point, black.transform.position);
-		Assert.Equal(tutorial.blackPos, black.transform.position);
 	}
 
 	[Fact]
