@@ -49,6 +49,24 @@ public class PauseTests : GameScene
 	}
 
 	[Fact]
+	public void BackKeyClosesOnlyTheTopMenu()
+	{
+		Load();
+		StartClassic();
+		Click("PauseButton");
+		Click("PauseSettingsButton");
+		Host.Frames(20);
+		Host.Press(KeyCode.Escape);
+		Host.Frames(20);
+		Assert.Null(GameObject.Find("SettingsMenu"));
+		Assert.NotNull(GameObject.Find("PauseMenu"));
+		Assert.Equal(0, Time.timeScale);
+		Host.Press(KeyCode.Escape);
+		Host.Frame();
+		Assert.Equal(1, Time.timeScale);
+	}
+
+	[Fact]
 	public void EscapeDoesNotPauseTheTutorial()
 	{
 		Load(false);

@@ -20,10 +20,9 @@ public class DialogAnimation : MonoBehaviour
 		gameObject.SetActive(true);
 	}
 
+	// it stays the last dialog opened until it is gone, so that one back press closes only the top one
 	public void Close()
 	{
-		if (lastDialogOpened == gameObject)
-			lastDialogOpened = null;
 		closing = true;
 	}
 
@@ -34,6 +33,8 @@ public class DialogAnimation : MonoBehaviour
 		if (closing && s <= 0f)
 		{
 			closing = false;
+			if (lastDialogOpened == gameObject)
+				lastDialogOpened = null;
 			gameObject.SetActive(false);
 		}
 	}
