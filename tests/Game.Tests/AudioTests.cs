@@ -28,6 +28,7 @@ public class AudioTests : GameScene
 		foreach (Pickup.EffectType t in new[] { Pickup.EffectType.Explosion, Pickup.EffectType.Star, Pickup.EffectType.Mushroom,
 			Pickup.EffectType.Gravity, Pickup.EffectType.MegaJump, Pickup.EffectType.Thunderbolt, Pickup.EffectType.BlackHole })
 			em.TriggerEvent(new GameEventType.PowerupCollectedEvent(t));
+		em.TriggerEvent(new GameEventType.NewHighScoreReachedEvent());
 		em.TriggerEvent(new GameEventType.PlayerDiedEvent(true, false, false));
 		return Played();
 	}
@@ -40,7 +41,7 @@ public class AudioTests : GameScene
 		Assert.Contains("[audio] play musicClip (loop)", log.ToString());
 		Assert.Equal("musicClip", Played());
 		Assert.Equal("reviveSound,multiplier,smallBlast,shieldDeactivated,jumpSound,explosionPowerupSound,starSound,mushroomSound,"
-			+ "gravityEffect,megaJump,thunderbolt,blackHole,landedSound,diedSound", Events());
+			+ "gravityEffect,megaJump,thunderbolt,blackHole,newHighScore,landedSound,diedSound", Events());
 		foreach (string b in new[] { "SettingsButton", "SoundIcon", "MusicIcon", "ExitButton" })
 			Click(b);
 		Assert.Equal("", Events());

@@ -92,6 +92,7 @@ public class AudioManager : MonoBehaviour
         EventManager.Instance.AddListener<GameEventType.EarnedExtraLife>(OnEarnedExtraLife);
         EventManager.Instance.AddListener<GameEventType.CompletedLoopEvent>(OnCompletedLoop);
         EventManager.Instance.AddListener<GameEventType.SmallBlastEvent>(OnSmallBlast);
+        EventManager.Instance.AddListener<GameEventType.NewHighScoreReachedEvent>(OnNewHighScoreReached);
     }
 
     void Awake()
@@ -135,6 +136,11 @@ public class AudioManager : MonoBehaviour
         {
             this.source.PlayOneShot(newHighScore, 1);
         }
+    }
+
+    private void OnNewHighScoreReached(GameEventType.NewHighScoreReachedEvent e)
+    {
+        playHighScoreEffect();
     }
 
     private void OnEarnedExtraLife(GameEventType.EarnedExtraLife e)
