@@ -64,7 +64,7 @@ public static class MainScene
 		Spr("MenuBall", null, typeof(Rigidbody2D), typeof(TrailRenderer), typeof(BackgroundPlayerBall));
 		Obj("BlackLine", null, typeof(LineRenderer), typeof(BlackLineLogic));
 		Spr("Coin", null, typeof(CircleCollider2D), typeof(Coin)).GetComponent<CircleCollider2D>().isTrigger = true;
-		Spr("ComboSquare", null, typeof(ComboSquare));
+		Spr("ComboSquare", null, typeof(BoxCollider2D), typeof(ComboSquare)).GetComponent<BoxCollider2D>().isTrigger = true;
 
 		// the game's managers
 		GameObject main = Obj("Main", null, typeof(PoolManager), typeof(SpriteManager), typeof(GameManager), typeof(ObstacleManager),
@@ -90,8 +90,10 @@ public static class MainScene
 		pools.lineTemplate = Obj("Line", prefabs, typeof(LineRenderer), typeof(LineObject));
 
 		BackgroundColorManager colors = main.GetComponent<BackgroundColorManager>();
-		colors.BackgroundColors = colors.TournamentBackgroundColors = new[] {
+		colors.BackgroundColors = new[] {
 			new Color(0.16f, 0.5f, 0.73f), new Color(0.56f, 0.27f, 0.68f), new Color(0.9f, 0.3f, 0.24f), new Color(0.1f, 0.6f, 0.45f) };
+		colors.TournamentBackgroundColors = new[] {
+			new Color(0.2f, 0.24f, 0.4f), new Color(0.4f, 0.2f, 0.36f), new Color(0.2f, 0.36f, 0.3f), new Color(0.44f, 0.3f, 0.2f) };
 		colors.LightGradientColors = colors.TournamentLightGradientColors = new[] {
 			new Color(0.36f, 0.7f, 0.93f), new Color(0.76f, 0.47f, 0.88f), new Color(1f, 0.5f, 0.44f), new Color(0.3f, 0.8f, 0.65f) };
 		colors.MainMenuColor = new Color(0.12f, 0.12f, 0.2f);

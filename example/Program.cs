@@ -32,7 +32,6 @@ static class Program
 		Listen();
 		MainScene.Register();
 		SceneManager.LoadScene("Main");
-		player = GameObject.Find("Player").GetComponent<Player>();
 		Host.Frame();
 
 		// the main menu: the daily button, or a tap
@@ -57,8 +56,11 @@ static class Program
 	static void Listen()
 	{
 		EventManager events = EventManager.Instance;
-		events.AddListener<GameEventType.GameStartedEvent>(e =>
-			Say(GameManager.playingDaily ? "daily run started" : GameManager.tutorialModeOn() ? "tutorial run started" : "classic run started"));
+		// a run starts in the scene loaded for it: its own ball
+		events.AddListener<GameEventType.GameStartedEvent>(e => {
+			player = GameObject.Find("Player").GetComponent<Player>();
+			Say(GameManager.playingDaily ? "daily run started" : GameManager.tutorialModeOn() ? "tutorial run started" : "classic run started");
+		});
 		events.AddListener<GameEventType.ScoreIncreasedEvent>(e =>
 			Say(string.Format("smashed {0}: +{1}, score {2}", e.blackExplosion ? "black" : "white", e.points, player.getScore())));
 		events.AddListener<GameEventType.NewLevelReached>(e => Say("phase " + e.levelNumber));

@@ -21,6 +21,7 @@ public class DailyTests : GameScene
 		Click("QuitButton");
 		Host.Frames(2);
 		Click("DailyButton");
+		Host.Frames(2);
 		return Layout();
 	}
 
@@ -34,8 +35,12 @@ public class DailyTests : GameScene
 	{
 		Load();
 		Click("DailyButton");
+		Host.Frames(2);
 		DateTime d = DateTime.UtcNow;
 		Assert.True(GameManager.playingDaily && player.isPlaying());
+		BackgroundColorManager colors = Main.GetComponent<BackgroundColorManager>();
+		Assert.True(colors.pRNGColorIndex >= 0);
+		Assert.Equal(colors.TournamentBackgroundColors[colors.pRNGColorIndex], GameObject.Find("Main Camera").GetComponent<Camera>().backgroundColor);
 		Assert.Equal(int.Parse("" + d.Day + d.Year + d.Month), DailyChallengeLevel.getCurrentSeed());
 		Assert.Equal(d.Month + "." + d.Day + "." + d.Year, GameObject.Find("TournamentID").GetComponent<TextMeshProUGUI>().text);
 		string level = Layout();
@@ -48,6 +53,7 @@ public class DailyTests : GameScene
 	{
 		Load();
 		Click("DailyButton");
+		Host.Frames(2);
 		Assert.Equal(new[] { false, false, false }, Stars());
 		player.playerAngleTotal = 720; // two loops round the ring: 100 points, silver
 		Host.Frame();

@@ -66,6 +66,34 @@ public class DeathTests : GameScene
 		Assert.Equal(0, player.getScore());
 	}
 
+	[Fact]
+	public void FailedVideoOfBoughtGameEndsRunAtGameOver()
+	{
+		Play(true, 60);
+		Helper.SendMessage("Unity_GetVideoADCallBack", "2");
+		Land();
+		Click("PlayVideoButton");
+		Host.Frames(30);
+		Helper.SendMessage("Unity_PlayVideoADEndCallBack", "1");
+		Host.Frames(2);
+		Assert.Null(GameObject.Find("OptInMenu"));
+		Assert.Equal(60, EncryptedPlayerPrefs.GetInt("score", 0));
+		Host.Tap();
+		Host.Frames(3);
+		Assert.True(player.isPlaying());
+	}
+
+	[Fact]
+	public void ObstaclesExplodedAfterDeathScoreNothing()
+	{
+		Play(false, 31);
+		Land();
+		Spawn(true, Vector3.zero, 1).Explode();
+		Host.Frames(2);
+		Assert.Equal(31, player.getScore());
+		Assert.Equal(31, EncryptedPlayerPrefs.GetInt("score", 0));
+	}
+
 	[Theory]
 	[InlineData(false, false, 60, false)]
 	[InlineData(true, false, 40, false)]

@@ -38,7 +38,7 @@ public class PowerupTests : GameScene
 		Load();
 		StartClassic();
 		Collect(Pickup.EffectType.Magnet);
-		Host.Frames(10);
+		Host.Frames(20);
 		Assert.Contains(PoolManager.obstaclePool.ObjectList, o => o.activeSelf && o.GetComponent<Obstacle>().gravityEffected
 			&& Vector2.Dot(o.GetComponent<Rigidbody2D>().velocity, player.transform.position - o.transform.position) > 0);
 	}

@@ -20,6 +20,9 @@ public class SceneEffectTests : GameScene
 		Assert.NotEqual(tapScale, tap.localScale);
 
 		StartClassic();
+		Host.Frame();
+		cam = GameObject.Find("Main Camera").GetComponent<Camera>();
+		Assert.Equal(colors.BackgroundColors[0], cam.backgroundColor);
 		Assert.False(GameObject.Find("MenuBall"));
 		LineRenderer line = GameObject.Find("MultiplierLine").GetComponent<LineRenderer>();
 		Assert.False(line.enabled);
@@ -38,5 +41,19 @@ public class SceneEffectTests : GameScene
 		for (int i = 0; i < 130 && burst.activeSelf; i++) Host.Frame();
 		Assert.False(burst.activeSelf);
 		Assert.Equal(colors.BackgroundColors[1], cam.backgroundColor);
+	}
+
+	[Fact]
+	public void BallTouchingComboSquarePicksItUp()
+	{
+		Load();
+		Transform square = GameObject.Find("ComboSquare").transform;
+		// away from the ball, which it sits on at the top of the ring
+		square.position = Vector3.one * 50;
+		Host.Frames(60);
+		Assert.True(square.localScale.x < 0.9f);
+		square.position = player.transform.position;
+		Host.Frame();
+		Assert.True(square.localScale.x > 0.95f);
 	}
 }

@@ -12,11 +12,12 @@ public class GameManager : MonoBehaviour {
 	public static bool playingDaily = false;
 
 	private static bool mainMenu = true;
-	// set before the scene is loaded again to play again: the new scene starts its run at once
+	// set before the scene is loaded again for a run (from the main menu, or to play again): the new scene starts it at once
 	private static bool startRunOnLoad = false;
 
 	private bool startRunNow;
 	private bool reviveOffered;
+	private bool reviveOfferClosed;
 	private bool runOver;
 	private bool gameOverShown;
 	private float timeSinceRunOver;
@@ -37,21 +38,24 @@ public class GameManager : MonoBehaviour {
 		mainMenu = true;
 		startRunNow = startRunOnLoad;
 		startRunOnLoad = false;
+		// the background takes the run's colours (the day's, in daily) in its Start: it starts after the run
+		GetComponent<BackgroundColorManager>().enabled = !startRunNow;
 
 		EventManager.Instance.AddListener<GameEventType.PlayerDiedEvent>(OnPlayerDied);
 		EventManager.Instance.AddListener<GameEventType.EarnedExtraLife>(OnEarnedExtraLife);
 		EventManager.Instance.AddListener<GameEventType.VideoSuccess>(OnVideoSuccess);
 		EventManager.Instance.AddListener<GameEventType.VideoFailure>(OnVideoFailure);
+		EventManager.Instance.AddListener<GameEventType.HideOpinMenu>(OnHideOpinMenu);
 		EventManager.Instance.AddListener<GameEventType.QuitGame>(OnQuitGame);
 		EventManager.Instance.AddListener<GameEventType.BackExitGameButtonPressed>(OnBackExitGameButtonPressed);
 	}
 
-	// The main menu's daily challenge button.
+	// The main menu's daily challenge button: the run starts as the scene loads again.
 	public void OnDailyButtonPressed() {
 		if (!mainMenu) return;
 
 		playingDaily = true;
-		startRun();
+		loadMainScene(true);
 	}
 
 	private void startRun() {
@@ -92,6 +96,11 @@ public class GameManager : MonoBehaviour {
 		if (reviveOffered) endRun();
 	}
 
+	// The offer is hidden by a plugin reply (video or purchase), which may revive right after: Update decides.
+	void OnHideOpinMenu(GameEventType.HideOpinMenu e) {
+		reviveOfferClosed = reviveOffered;
+	}
+
 	private void endRun() {
 		reviveOffered = false;
 		runOver = true;
@@ -125,13 +134,20 @@ public class GameManager : MonoBehaviour {
 		if (startRunNow) {
 			startRunNow = false;
 			startRun();
+			GetComponent<BackgroundColorManager>().enabled = true;
 			return;
 		}
 
 		// UnityHelper._isMainMenu is set while the settings menu is open over the main menu
 		if (mainMenu) {
-			if (tapped() && !UnityHelper._isMainMenu) startRun();
+			if (tapped() && !UnityHelper._isMainMenu) loadMainScene(true);
 			return;
+		}
+
+		// the offer closed with no revive: the run is over
+		if (reviveOfferClosed) {
+			reviveOfferClosed = false;
+			if (reviveOffered) endRun();
 		}
 
 		if (gameOverShown) {

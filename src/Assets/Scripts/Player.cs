@@ -254,6 +254,7 @@ public class Player : MonoBehaviour
 
 	void OnTriggerEnter2D(Collider2D other)
 	{
+		if (other.CompareTag("ComboSquare")) other.GetComponent<ComboSquare>().playerHasPickedUp();
 		touch(other);
 	}
 
@@ -361,8 +362,8 @@ public class Player : MonoBehaviour
 
 	public void increaseScore(int points)
 	{
-		// the daily score is the way travelled around the ring
-		if (GameManager.playingDaily) return;
+		// the daily score is the way travelled around the ring; a ball that is not playing scores nothing
+		if (GameManager.playingDaily || !playing) return;
 		score += points;
 		checkHighScore();
 	}
