@@ -3,7 +3,7 @@ namespace UnityEngine
 {
 	public class ParticleSystem : Component
 	{
-		float duration = 1f;
+		const float duration = 1f;	// seconds
 		bool emitting;
 		float startedAt;
 		float aliveUntil = float.NegativeInfinity;
