@@ -6,6 +6,7 @@ using System.Reflection;
 using TMPro;
 using UnityEngine;
 using UnityEngine.Events;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using UnityStandardAssets.ImageEffects;
 using Object = UnityEngine.Object;
@@ -119,6 +120,7 @@ public static class MainScene
 
 		// the UI
 		GameObject canvas = Obj("Canvas", null, typeof(RectTransform), typeof(MyCanvasLogic));
+		Obj("EventSystem", null, typeof(EventSystem));
 		colors.GameOverPanelBG = Add<Image>("GameOverPanel", canvas);
 		daily.tapToStart = Add<TextMeshProUGUI>("TapToStart", canvas);
 		daily.TestRandomButton = Off(Btn("TestRandomButton", canvas, null));

@@ -35,7 +35,7 @@ static class Program
 		Host.Frame();
 
 		// the main menu: the daily button, or a tap
-		if (mode == "daily") GameObject.Find("Main").GetComponent<GameManager>().OnDailyButtonPressed();
+		if (mode == "daily") Host.Click(GameObject.Find("DailyButton"));
 		else Host.Tap();
 		for (int frame = 0; frame < seconds * 60 && !gameOver; frame++) {
 			if (reviveOffered) {

@@ -34,8 +34,9 @@ public class DailyTests : GameScene
 	public void DailyButtonStartsTodaysLevelTheSameOnEveryStart()
 	{
 		Load();
-		Click("DailyButton");
-		Host.Frames(2);
+		// pressed as a finger does: the press is the button's, not a tap that starts a classic run
+		Host.Click(GameObject.Find("DailyButton"));
+		Host.Frames(3);
 		DateTime d = DateTime.UtcNow;
 		Assert.True(GameManager.playingDaily && player.isPlaying());
 		BackgroundColorManager colors = Main.GetComponent<BackgroundColorManager>();

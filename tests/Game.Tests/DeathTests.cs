@@ -60,6 +60,11 @@ public class DeathTests : GameScene
 		HitBlack();
 		Assert.Null(GameObject.Find("OptInMenu"));
 		Assert.Equal(player.getScore(), EncryptedPlayerPrefs.GetInt("score", 0));
+		// a finger still on the screen is no tap
+		Host.Hold(true);
+		Host.Frames(3);
+		Host.Hold(false);
+		Assert.False(player.isPlaying());
 		Host.Tap();
 		Host.Frames(3);
 		Assert.True(player.isPlaying());

@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 
 // The start of play: the main menu, the start of each run, its end (game over) and the way back.
@@ -63,8 +64,10 @@ public class GameManager : MonoBehaviour {
 		EventManager.Instance.TriggerEvent(new GameEventType.GameStartedEvent());
 	}
 
+	// a new touch (a finger kept on the screen is none), and not on a button: the daily or settings button is pressed as
+	// the first finger (pointer 0) goes down, and clicks only when it lifts
 	private static bool tapped() {
-		return Input.GetMouseButtonDown(0) || Input.touchCount > 0;
+		return Input.GetMouseButtonDown(0) && !EventSystem.current.IsPointerOverGameObject(0);
 	}
 
 	// Loads the scene again: everything is back as at the start, and time runs again (the pause stops it).

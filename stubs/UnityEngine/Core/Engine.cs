@@ -185,6 +185,7 @@ namespace UnityEngine
 			Engine.Reset();
 			Time.Reset();
 			Input.EndFrame();
+			Input.held = false;
 			Physics2D.Reset();
 			exceptions.Clear();
 			SceneManagement.SceneManager.Reset();
@@ -202,6 +203,16 @@ namespace UnityEngine
 
 		/// <summary>A touch on the screen during the next frame.</summary>
 		public static void Tap() { Input.pressedMouse = true; }
+
+		/// <summary>A touch on a UI object during the next frame; it lifts as the frame ends, and the object's Button clicks.</summary>
+		public static void Click(GameObject target)
+		{
+			Input.pressedMouse = true;
+			EventSystems.EventSystem.pressed = target;
+		}
+
+		/// <summary>A finger kept on the screen, from the next frame until Hold(false).</summary>
+		public static void Hold(bool down) { Input.held = down; }
 
 		/// <summary>A key pressed during the next frame.</summary>
 		public static void Press(KeyCode key) { Input.pressedKeys.Add(key); }
@@ -258,16 +269,17 @@ namespace UnityEngine
 	public static class Input
 	{
 		internal static readonly HashSet<KeyCode> pressedKeys = new HashSet<KeyCode>();
-		internal static bool pressedMouse;
+		internal static bool pressedMouse, held;
 
 		public static bool GetKeyDown(KeyCode key) { return pressedKeys.Contains(key); }
 		public static bool GetMouseButtonDown(int button) { return button == 0 && pressedMouse; }
-		public static int touchCount { get { return pressedMouse ? 1 : 0; } }
+		public static int touchCount { get { return pressedMouse || held ? 1 : 0; } }
 
 		internal static void EndFrame()
 		{
 			pressedKeys.Clear();
 			pressedMouse = false;
+			EventSystems.EventSystem.Lift();
 		}
 	}
 
