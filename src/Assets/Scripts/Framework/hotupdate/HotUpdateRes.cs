@@ -56,10 +56,11 @@ public class HotUpdateRes : MonoBehaviour
 
     void HotUpdataResCfg()
     {
-        StartCoroutine(DownLoad(path + "Res/" + VERSION_FILE, new HandleFinishDownload((localVersionRes) => {
+        StartCoroutine(DownLoad("file://" + path + "Res/" + VERSION_FILE, new HandleFinishDownload((localVersionRes) => {
             this.ParseVersionFile(localVersionRes.text, this.LocalResVersion);
                 
             StartCoroutine(DownLoad(serverpathRes + VERSION_FILE, new HandleFinishDownload((serverVersionRes) => {
+                if (!string.IsNullOrEmpty(serverVersionRes.error)) return;//服务器版本获取失败 本地版本文件不变
                 ParseVersionFile(serverVersionRes.text, ServerResVersion);
                 ContrastVersion(this.ServerResVersion, this.LocalResVersion, this.NewResFiles);
                     
@@ -72,10 +73,11 @@ public class HotUpdateRes : MonoBehaviour
 
 
         //再检查 Cfg 文件
-        StartCoroutine(DownLoad(path + "Cfg/" + VERSION_FILE, new HandleFinishDownload((localVersionCfg) => {
+        StartCoroutine(DownLoad("file://" + path + "Cfg/" + VERSION_FILE, new HandleFinishDownload((localVersionCfg) => {
             this.ParseVersionFile(localVersionCfg.text, this.LocalCfgVersion);
                 
             StartCoroutine(DownLoad(sreverPathCfg + VERSION_FILE, new HandleFinishDownload((serverVersionCfg) => {
+                if (!string.IsNullOrEmpty(serverVersionCfg.error)) return;//服务器版本获取失败 本地版本文件不变
                 ParseVersionFile(serverVersionCfg.text, ServerCfgVersion);
                 ContrastVersion(ServerCfgVersion, this.LocalCfgVersion, this.NewCfgFiles);
                     
@@ -106,6 +108,7 @@ public class HotUpdateRes : MonoBehaviour
 
             StartCoroutine(DownLoad(serverpathRes + file, new HandleFinishDownload((WWW www) =>
                 {
+                    if (!string.IsNullOrEmpty(www.error)) return;//下载失败 不覆盖本地文件 也不更新版本文件
                     ReplaceLocalResCfg(path + file, www.bytes);
 
                     DownLoadRes();//Notice 重复循环调用
@@ -130,6 +133,7 @@ public class HotUpdateRes : MonoBehaviour
             }
             StartCoroutine(DownLoad(sreverPathCfg + file , new HandleFinishDownload((WWW www) =>
                 {
+                    if (!string.IsNullOrEmpty(www.error)) return;//下载失败 不覆盖本地文件 也不更新版本文件
                     ReplaceLocalResCfg(path + file, www.bytes);
                     DownLoadCfg();//Notice 重复循环调用
                 }))); 
@@ -179,7 +183,7 @@ public class HotUpdateRes : MonoBehaviour
    
 	IEnumerator Show()
 	{
-		WWW assetfile = new WWW (path + "cube.assetbundle");
+		WWW assetfile = new WWW ("file://" + path + "cube.assetbundle");
 
 		yield return assetfile;
 
