@@ -44,7 +44,7 @@ public class SceneEffectTests : GameScene
 	}
 
 	[Fact]
-	public void BallTouchingComboSquarePicksItUp()
+	public void BallTouchingComboSquareOrCoinPicksItUp()
 	{
 		Load();
 		Transform square = GameObject.Find("ComboSquare").transform;
@@ -55,5 +55,11 @@ public class SceneEffectTests : GameScene
 		square.position = player.transform.position;
 		Host.Frame();
 		Assert.True(square.localScale.x > 0.95f);
+
+		int coins = 0;
+		EventManager.Instance.AddListener<GameEventType.CollectedCoin>(e => coins++);
+		GameObject.Find("Coin").transform.position = player.transform.position;
+		Host.Frame();
+		Assert.Equal(1, coins);
 	}
 }

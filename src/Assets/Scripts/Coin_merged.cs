@@ -68,7 +68,6 @@ public class Coin : MonoBehaviour
 		if (other.CompareTag ("Player")) 
 		{
 			ChangeCoinPosition();
-			EventManager.Instance.TriggerEvent (new GameEventType.CollectedCoin ());
 		}
 	}
 
