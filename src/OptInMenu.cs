@@ -113,6 +113,7 @@ public class OptInMenu : MonoBehaviour {
 		if (e.possibleRevival) { //if player has revives left
 
 			readyToPlayVideo = false;
+			removeScreen = false;
 			playVideoButton.GetComponent<AnimatedScaleButton>().enabled = true;
 			noThanksButton.GetComponent<AnimatedScaleButton>().enabled = true;
 
