@@ -25,7 +25,7 @@ public class AdsTests : GameScene
 		AdManager.isMediaPrepared = false;
 		Load();
 		AndroidJavaObject.calls.Clear();
-		Host.Frames(243);
+		Host.Frames(293);
 		Assert.Equal(0, Calls("GetVideoAD"));
 		Host.Frames(10);
 		Assert.Equal(1, Calls("GetVideoAD"));

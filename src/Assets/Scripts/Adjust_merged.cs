@@ -297,7 +297,7 @@ public class CameraLogic : MonoBehaviour
 		
 		float min_camera_distance = MIN_PLAYER_DISTANCE;
 		
-		Vector3 newPlayerDist = playerPos - transform.position;
+		Vector2 newPlayerDist = playerPos - transform.position;
 
 		float cam_player_dist_limit = newPlayerDist.magnitude;
 

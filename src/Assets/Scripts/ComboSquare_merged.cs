@@ -6,7 +6,7 @@ public class ComboSquare : MonoBehaviour
 	{
 		transform.localScale = new Vector3(1, 1, 1);
 		transform.rotation = Quaternion.identity;
-		transform.Rotate(new Vector3(0, 0, 45f * Mathf.Deg2Rad));
+		transform.Rotate(new Vector3(0, 0, 45f));
 		resetPosition();
 	}
 

@@ -1293,7 +1293,7 @@ public class DailyChallengeLevel : MonoBehaviour
 
 		idCounter = 0;
 
-		if(currentSeed < 0)
+		if(currentSeed != Int32.Parse(string.Empty + day + year + month))
 		{
 		string dateSeed = string.Empty + day + year + month;
 		currentSeed = Int32.Parse(dateSeed);

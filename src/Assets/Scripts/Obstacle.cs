@@ -583,7 +583,7 @@ public class Obstacle : MonoBehaviour
         }
 
 
-        GetComponent<SpriteRenderer>().color = new Color(1,1,1,1);
+        if (!alphaOnly) GetComponent<SpriteRenderer>().color = new Color(1,1,1,1);
 
         if (!isSuperBlack) {
             if (!circlePath) circlePath = GameObject.Find("CirclePath").GetComponent<CirclePath>();

@@ -51,6 +51,7 @@ public class MegaJump : PickupBehavior
         player.jumpMultiplier = 1f;
         player.megaJumping = false;
         particles.Stop();
+        enabled = false;
     }
 
     private void OnDisable()
