@@ -9,8 +9,11 @@ public class PauseTests : GameScene
 	{
 		Load();
 		StartClassic();
-		Click("PauseButton");
+		// pressed as a finger does: no leap on the way
+		Host.Click(GameObject.Find("PauseButton"));
+		Host.Frame();
 		Assert.Equal(0, Time.timeScale);
+		Assert.Equal(0, player.jumpVel);
 		float angle = player.playerAngle;
 		Host.Frames(5);
 		Assert.Equal(angle, player.playerAngle);

@@ -1,5 +1,6 @@
 using System;
 using UnityEngine;
+using UnityEngine.EventSystems;
 
 // The ball: it orbits the ring, leaps off it at a tap (JumpPickup carries the leap), smashes white
 // obstacles, dies on black ones and on landing, keeps the run's score and the records.
@@ -166,8 +167,9 @@ public class Player : MonoBehaviour
 
 		runTime += Time.deltaTime;
 
-		// a tap on the ring (or in JumpPickup's short grace after landing) leaps; not the tap that started the run
-		if (Input.GetMouseButtonDown(0) && Time.timeScale > 0 && Time.frameCount != runStartFrame && (!leaping() || jumpModifier < groundModifier()))
+		// a tap on the ring (or in JumpPickup's short grace after landing) leaps; not the tap that started the run, nor a
+		// press on a button (pause)
+		if (Input.GetMouseButtonDown(0) && !EventSystem.current.IsPointerOverGameObject(0) && Time.timeScale > 0 && Time.frameCount != runStartFrame && (!leaping() || jumpModifier < groundModifier()))
 			leap();
 
 		// Blast drives the speed while it lasts, then it slows back to normal
