@@ -1293,9 +1293,9 @@ public class DailyChallengeLevel : MonoBehaviour
 
 		idCounter = 0;
 
-		if(currentSeed != Int32.Parse(string.Empty + day + year + month))
-		{
 		string dateSeed = string.Empty + day + year + month;
+		if(currentSeed != Int32.Parse(dateSeed))
+		{
 		currentSeed = Int32.Parse(dateSeed);
 		}
 		pRNG = new MTRandom(currentSeed);

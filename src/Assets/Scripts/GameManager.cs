@@ -64,9 +64,9 @@ public class GameManager : MonoBehaviour {
 		EventManager.Instance.TriggerEvent(new GameEventType.GameStartedEvent());
 	}
 
-	// a new touch (a finger kept on the screen is none), and not on a button: the daily or settings button is pressed as
-	// the first finger (pointer 0) goes down, and clicks only when it lifts
-	private static bool tapped() {
+	// a new touch (a finger kept on the screen is none), and not on a button: the daily, settings or pause button is
+	// pressed as the first finger (pointer 0) goes down, and clicks only when it lifts. The ball leaps on the same taps.
+	public static bool tapped() {
 		return Input.GetMouseButtonDown(0) && !EventSystem.current.IsPointerOverGameObject(0);
 	}
 

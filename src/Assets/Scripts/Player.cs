@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using UnityEngine.EventSystems;
 
 // The ball: it orbits the ring, leaps off it at a tap (JumpPickup carries the leap), smashes white
 // obstacles, dies on black ones and on landing, keeps the run's score and the records.
@@ -169,7 +168,7 @@ public class Player : MonoBehaviour
 
 		// a tap on the ring (or in JumpPickup's short grace after landing) leaps; not the tap that started the run, nor a
 		// press on a button (pause)
-		if (Input.GetMouseButtonDown(0) && !EventSystem.current.IsPointerOverGameObject(0) && Time.timeScale > 0 && Time.frameCount != runStartFrame && (!leaping() || jumpModifier < groundModifier()))
+		if (GameManager.tapped() && Time.timeScale > 0 && Time.frameCount != runStartFrame && (!leaping() || jumpModifier < groundModifier()))
 			leap();
 
 		// Blast drives the speed while it lasts, then it slows back to normal
